@@ -1,0 +1,65 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DeltaPController : MonoBehaviour {
+	public GameObject Bullet;
+	StageManager sm;
+
+	Animator anim;
+	public float BulletVelocity;
+	bool AllwoShoot;
+	Manager m;
+	void Start () {
+		m = GameObject.Find ("m").GetComponent<Manager> ();
+		anim = transform.GetChild (0).GetComponent<Animator> ();
+		sm = GameObject.Find ("StageManager").GetComponent<StageManager> (); 
+		AllwoShoot = false;
+	}
+
+	// Update is called once per frame
+	void Update () {
+		if (Input.GetMouseButtonDown (0)&& !m.IsGameOver && sm.BulletCount > 0 && !AllwoShoot) {
+			Vector3 temp = transform.position;
+			Vector3 input = Camera.main.ScreenToWorldPoint (Input.mousePosition);
+			if (input.x > temp.x + 3) {
+				AllwoShoot = true;
+				StartCoroutine (FireBullet ());
+			
+			}
+		}
+	
+	
+	
+	
+	}
+
+
+
+	IEnumerator FireBullet(){
+	
+		int c = 2;
+		while (c>0&&AllwoShoot && sm.BulletCount>0) {
+			m.playy (m.delta);
+			anim.SetBool ("fire", true);
+			GameObject shooter = Instantiate (Bullet, transform.FindChild("gun").transform.FindChild("shooter").transform.position, Quaternion.identity) as GameObject;
+
+			Vector3 direction = Camera.main.ScreenToWorldPoint (Input.mousePosition) - shooter.transform.position;
+			direction.Normalize();
+			shooter.GetComponent<Rigidbody2D>().velocity = direction * BulletVelocity;
+			shooter.transform.Rotate(transform.FindChild("gun").transform.eulerAngles);
+			yield return new WaitForSeconds (.1f);
+			if(shooter!=null){
+				shooter.GetComponent<Rigidbody2D>().velocity = direction * BulletVelocity;}
+
+			anim.SetBool ("fire", false);
+			yield return new WaitForSeconds (0.2f);
+			c--;
+		}
+		sm.AfterFire (6 - sm.BulletCount);
+		yield return new WaitForSeconds (1);
+		AllwoShoot = false;
+	}
+
+}

@@ -1,0 +1,68 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class HandGun_CharacterController : MonoBehaviour {
+	public GameObject Bullet;
+	StageManager sm;
+	Animator anim;
+	public float BulletVelocity;
+	bool AllwoShoot;
+	Manager m;
+	void Start () {
+		m = GameObject.Find ("m").GetComponent<Manager> ();
+		anim = transform.GetChild (0).GetComponent<Animator> ();
+		sm = GameObject.Find ("StageManager").GetComponent<StageManager> (); 
+		AllwoShoot = false;
+	}
+
+	// Update is called once per frame
+	void Update () {
+		if (Input.GetMouseButtonDown (0)&& !m.IsGameOver && sm.BulletCount > 0 && !AllwoShoot) {
+			Vector3 temp = transform.position;
+			Vector3 input = Camera.main.ScreenToWorldPoint (Input.mousePosition);
+			if (input.x > temp.x + 3) {
+				AllwoShoot = true;
+				StartCoroutine (FireBullet ());
+			
+			}
+		}
+
+		 
+	
+	
+	
+	}
+
+
+
+	IEnumerator FireBullet(){
+
+		int c = 1;
+		while (c>0&&AllwoShoot && sm.BulletCount>0) {
+			m.playy (m.handgun);
+			anim.SetBool ("fire", true);
+			GameObject shooter = Instantiate (Bullet, transform.FindChild("shooter").transform.position, Quaternion.identity) as GameObject;
+
+			Vector3 direction = Camera.main.ScreenToWorldPoint (Input.mousePosition) - shooter.transform.position;
+			direction.Normalize();
+			shooter.GetComponent<Rigidbody2D>().velocity = direction * BulletVelocity;
+			yield return new WaitForSeconds (.1f);
+			if(shooter!=null){
+				shooter.GetComponent<Rigidbody2D>().velocity = direction * BulletVelocity;}
+
+			if (shooter != null) {
+				shooter.transform.Rotate(transform.FindChild("HandGun").transform.eulerAngles);
+			}
+			yield return new WaitForSeconds (.1f);
+
+			anim.SetBool ("fire", false);
+		
+			c--;
+		}
+		sm.AfterFire (6 - sm.BulletCount);
+		yield return new WaitForSeconds (.5f);
+		AllwoShoot = false;
+	}
+}

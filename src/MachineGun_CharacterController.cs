@@ -1,0 +1,75 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+
+public class MachineGun_CharacterController : MonoBehaviour {
+    public GameObject Bullet;
+    StageManager sm;
+    public float BulletVelocity;
+    public bool AllwoShoot;
+    Manager m;
+    public SpriteRenderer fire;
+    // Use this for initialization
+    void Start()
+    {
+        m = GameObject.Find("m").GetComponent<Manager>();
+        sm = GameObject.Find("StageManager").GetComponent<StageManager>();
+        fire.enabled = false;
+        AllwoShoot = true;
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (Input.GetMouseButtonDown(0) && !m.IsGameOver && sm.BulletCount > 0 && AllwoShoot)
+        {
+           
+            Vector3 temp = transform.position;
+            Vector3 input = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            AllwoShoot=false;
+            if (input.x > temp.x + 3)
+            {
+                StartCoroutine(FireBullet());
+
+            }
+        }
+        if (Input.GetMouseButtonUp(0))
+        {
+                fire.enabled = false;
+        } 
+    }
+
+
+
+    IEnumerator FireBullet()
+    {
+		int c = 3;
+		while (c>0&&sm.BulletCount >0) {
+            m.playy(m.delta);
+            sm.AfterFire(6 - sm.BulletCount);
+            fire.enabled = true;
+           
+				GameObject shooter = Instantiate (Bullet, transform.FindChild("gun").transform.FindChild("shooter").transform.position, Quaternion.identity) as GameObject;
+
+			Vector3 direction = Camera.main.ScreenToWorldPoint (Input.mousePosition) - shooter.transform.position;
+			direction.Normalize();
+			shooter.GetComponent<Rigidbody2D>().velocity = direction * BulletVelocity;
+                shooter.transform.Rotate(transform.FindChild("HandGun").transform.eulerAngles);
+			yield return new WaitForSeconds (.1f);
+			if(shooter!=null){
+				shooter.GetComponent<Rigidbody2D>().velocity = direction * BulletVelocity;}
+
+            yield return new WaitForSeconds(.1f);
+            fire.enabled = false;
+			c--;
+            
+		}
+        AllwoShoot = true;
+        
+
+    }
+
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class MainMenu : MonoBehaviour {
+    public GameObject m;
+    void Update()
+    {
+        if (Input.GetKey("escape"))
+        {
+            Application.Quit();
+        }
+    }
+
+    void Awake() {
+        if (GameObject.Find("m(Clone)") == null)
+        {
+            GameObject o = Instantiate(m, this.transform.position, Quaternion.identity) as GameObject;
+            o.name = "m";
+        }
+        
+    }
+}
