@@ -11,7 +11,7 @@ public class MainMenu : MonoBehaviour {
     }
 
     void Awake() {
-        if (GameObject.Find("m(Clone)") == null)
+        if (GameObject.Find("m") == null)
         {
             GameObject o = Instantiate(m, this.transform.position, Quaternion.identity) as GameObject;
             o.name = "m";
