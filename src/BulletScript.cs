@@ -101,10 +101,8 @@ public class BulletScript : MonoBehaviour {
 		sc.transform.SetParent (GameObject.Find ("Canvas").transform);
 		nu.transform.SetParent (GameObject.Find ("Canvas").transform);
 		nu.transform.localScale = sc.transform.localScale = new Vector3(1,1,1);
-		// The text is set on the prefabs, not on the new copies, so a copy shows the text from the
-		// previous call.
-		Scored.GetComponent<Text> ().text = "+" + scrore.ToString ();
-		Nuggeted.GetComponent<Text> ().text = "+" + nuggets.ToString ();
+		sc.GetComponent<Text> ().text = "+" + scrore.ToString ();
+		nu.GetComponent<Text> ().text = "+" + nuggets.ToString ();
 
 		DoNuggets ();
 	}

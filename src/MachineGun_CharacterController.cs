@@ -29,9 +29,9 @@ public class MachineGun_CharacterController : MonoBehaviour {
            
             Vector3 temp = transform.position;
             Vector3 input = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            AllwoShoot=false;
             if (input.x > temp.x + 3)
             {
+                AllwoShoot=false;
                 StartCoroutine(FireBullet());
 
             }

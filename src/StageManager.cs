@@ -309,7 +309,7 @@ public class StageManager : MonoBehaviour {
 		}
 		for (int i =0; i < 12; i++) {
 			int temp = Random.Range(0, Availablables);
-			Mid.transform.GetChild(i).GetComponent<SpriteRenderer>().sprite = Available[temp];
+			In.transform.GetChild(i).GetComponent<SpriteRenderer>().sprite = Available[temp];
 			Availablables = Availablables - 1;
 			Available.RemoveAt(temp);
 		}

@@ -48,8 +48,8 @@ public class Targets_Behaviour_Script : MonoBehaviour {
 		Score.transform.SetParent (GameObject.Find ("Canvas").transform);
 		Nugget.transform.SetParent (GameObject.Find ("Canvas").transform);
 		Nugget.transform.localScale = Score.transform.localScale = new Vector3(1f,1f,1f);
-		Scored.GetComponent<Text> ().text = "+" + points.ToString ();
-		Nuggeted.GetComponent<Text> ().text = "+" + nuggets.ToString ();
+		Score.GetComponent<Text> ().text = "+" + points.ToString ();
+		Nugget.GetComponent<Text> ().text = "+" + nuggets.ToString ();
 		DoNuggets ();
 
 	}

@@ -53,6 +53,18 @@ public static class Game
     public static bool OnScreen(string name) => Math.Abs(GameObject.Find(name).transform.position.x) < 10;
     public static int Nuggets => Soomla.Store.StoreInventory.GetItemBalance("Nuggets");
 
+    // From the main menu into a level with a gun, through the hub and the loading bar.
+    public static void Play(int level = 0, int gun = 0)
+    {
+        M.lCurrentLevel = level;
+        M.lCurrentCharacter = gun;
+        Run("click Play", "click Level", "click Play", "wait 4.2");
+        Assert.Equal("Gameplay", Scene);
+    }
+
+    public static StageManager Stage => Get<StageManager>("StageManager");
+    public static int Bullets => Engine.SceneObjects().Count(g => g.tag == "Bullet");
+
     public static void LogIn(string user = "alice", string password = "alice-pass")
     {
         Run("click Login", "type Username " + user, "type Password " + password, "click Submit");

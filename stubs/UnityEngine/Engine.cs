@@ -57,8 +57,7 @@ namespace UnityEngine
             frame++;
             Time.time = frame * Time.deltaTime;
             var live = SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-            foreach (var b in live)
-                if (!b.started && b.enabled && !b.destroyed) { b.started = true; Send(b, "Start"); }
+            foreach (var b in live) StartOnce(b);
             foreach (var b in live)
                 if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Send(b, "Update");
             foreach (var r in routines.ToList())
@@ -104,6 +103,11 @@ namespace UnityEngine
             foreach (var c in g.transform.children.ToList()) Awaken(c.gameObject);
         }
 
+        static void StartOnce(MonoBehaviour b)
+        {
+            if (!b.started && b.enabled && !b.destroyed) { b.started = true; Send(b, "Start"); }
+        }
+
         static void Send(MonoBehaviour b, string message, object arg = null)
         {
             var m = b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -134,13 +138,14 @@ namespace UnityEngine
             return true;
         }
 
-        // The host reports that a touches b: triggers when either collider is a trigger, else collisions.
+        // The host reports that a touches b (both started first): triggers when either collider is a trigger, else collisions.
         public static void Contact(GameObject a, GameObject b)
         {
             var ca = a.GetComponent<Collider2D>();
             var cb = b.GetComponent<Collider2D>();
             if (ca is null || cb is null || !ca.enabled || !cb.enabled || a.dead || b.dead) return;
             bool trigger = ca.isTrigger || cb.isTrigger;
+            foreach (var s in a.components.Concat(b.components).OfType<MonoBehaviour>().ToList()) StartOnce(s);
             foreach (var (self, other) in new[] { (a, b), (b, a) })
                 foreach (var s in self.components.OfType<MonoBehaviour>().ToList())
                     if (trigger) Send(s, "OnTriggerEnter2D", other.GetComponent<Collider2D>());
