@@ -103,7 +103,9 @@ public class LevelTests
         Run("wait 2");
         Assert.Null(Stage.Out.FindChild(outName));
         Assert.Equal(0, Blacks(Stage.Mid));
-        Run("tap 5 0", "wait 0.6", "hit SureShot", "hit RCPlane", "hit Salute");
+        Run("tap 5 0", "wait 0.6", "hit SureShot");
+        Assert.Equal(("+50", "+50"), (Newest("ScoreText(Clone)"), Newest("NuggetText(Clone)")));
+        Run("hit RCPlane", "hit Salute");
         Assert.Equal(240, Stage.lScore);
         Assert.Equal(30, Nuggets);
         Run("hit Out/black");

@@ -22,6 +22,11 @@ public class MenuTests
         LogIn();
         Assert.Equal("Welcome alice", Text("Welcome"));
         Assert.Equal("Logout", Text("SideLogin"));
+        Run("click Play", "click Level");
+        Assert.Equal("logout", Get<Image>("Login").sprite.name);
+        Run("click Login");
+        Assert.Equal(0, PlayerPrefs.GetInt("logged_in"));
+        Assert.Equal("login", Get<Image>("Login").sprite.name);
     }
 
     [Theory]

@@ -44,6 +44,7 @@ public class ShopTests
         Restart();
         Assert.Equal(0, M.lPrice[2]);
         Assert.Equal(200, M.lCoins);
+        Assert.Equal(0, M.lCurrentCharacter);
     }
 
     [Fact]
