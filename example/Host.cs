@@ -65,8 +65,7 @@ public static class Host
                 break;
             case "hit":
                 // Of several objects named NAME, the first one whose collider can still be touched.
-                var target = Engine.SceneObjects().Where(g => g.activeInHierarchy && ("/" + g.Path()).EndsWith("/" + arg))
-                    .OrderBy(g => g.GetComponent<Collider2D>()?.enabled == true ? 0 : 1).FirstOrDefault();
+                var target = GameObject.FindAll(arg).OrderBy(g => g.GetComponent<Collider2D>()?.enabled == true ? 0 : 1).FirstOrDefault();
                 if (target == null) return "no object " + arg + "\n";
                 foreach (var bullet in Engine.SceneObjects().Where(g => g.tag == "Bullet" && g.activeInHierarchy).ToList())
                     Engine.Contact(bullet, target);

@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -126,12 +127,11 @@ namespace UnityEngine
         }
 
         // Finds an active object in the scene by name, or by a path ending "A/B".
-        public static GameObject Find(string name)
-        {
-            foreach (var g in Engine.SceneObjects())
-                if (g.activeInHierarchy && ("/" + g.Path()).EndsWith("/" + name)) return g;
-            return null;
-        }
+        public static GameObject Find(string name) => FindAll(name).FirstOrDefault();
+
+        // Every active object in the scene that Find would accept, in scene order.
+        public static IEnumerable<GameObject> FindAll(string name) =>
+            Engine.SceneObjects().Where(g => g.activeInHierarchy && ("/" + g.Path()).EndsWith("/" + name));
 
         public string Path() => transform.parent is null ? name : transform.parent.gameObject.Path() + "/" + name;
     }
