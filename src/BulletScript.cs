@@ -186,9 +186,6 @@ public class BulletScript : MonoBehaviour {
 		} else if (other.gameObject.transform.parent != null && other.gameObject.transform.parent.name == "Mid") {
 			gameObject.name = "l";
 			m.playy (m.nonBlackBallonn);
-			// A Mid or In balloon that is hit becomes "black", so a later shot hitting it before
-			// it is destroyed gets the penalty.
-			other.gameObject.name = "black";
 			other.GetComponent<Animator> ().SetBool ("blast", true);
 			other.GetComponent<CircleCollider2D> ().enabled = false;
 			gameObject.GetComponent<BoxCollider2D> ().enabled = false;
@@ -200,6 +197,9 @@ public class BulletScript : MonoBehaviour {
 
 			if (m.lCurrentCharacter != 4)
 			{
+				// A Mid or In balloon that is hit becomes "black", so a later shot hitting it before
+				// it is destroyed gets the penalty.
+				other.gameObject.name = "black";
 				yield return new WaitForSeconds (1.5f);
 				Destroy (other.gameObject);
 				Destroy (gameObject);
@@ -207,6 +207,7 @@ public class BulletScript : MonoBehaviour {
 			else 
 			{
 				StartCoroutine (BazookaBlast (other.gameObject));
+				other.gameObject.name = "black";
 			}
 
 
@@ -217,7 +218,6 @@ public class BulletScript : MonoBehaviour {
 			gameObject.name = "l";
 
 			m.playy (m.nonBlackBallonn);
-			other.gameObject.name = "black";
 			other.GetComponent<Animator> ().SetBool ("blast", true);
 			other.GetComponent<CircleCollider2D> ().enabled = false;
 			gameObject.GetComponent<BoxCollider2D> ().enabled = false;
@@ -229,6 +229,7 @@ public class BulletScript : MonoBehaviour {
 			ShowStuff (sm.InHitPoints, sm.InNuggetPoints);
 			if (m.lCurrentCharacter != 4)
 			{
+				other.gameObject.name = "black";
 				yield return new WaitForSeconds (1.5f);
 				Destroy (other.gameObject);
 				Destroy (gameObject);
@@ -236,6 +237,7 @@ public class BulletScript : MonoBehaviour {
 			else 
 			{
 				StartCoroutine (BazookaBlast (other.gameObject));
+				other.gameObject.name = "black";
 			}
 
 

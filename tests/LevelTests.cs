@@ -130,6 +130,12 @@ public class LevelTests
         Assert.Equal(3, Enumerable.Range(0, 12).Count(i => Stage.Out.GetChild(i).GetComponent<Animator>().GetBool("blast")));
         Run("wait 1.6");
         Assert.Equal(9, Stage.Out.childCount);
+        Run("click Reload", "tap 5 0", "hit Mid/5", "wait 1.6");
+        Assert.Equal(70, Stage.lScore);
+        Run("click Reload", "tap 5 0", "hit In/0", "wait 1.6");
+        Assert.Equal(120, Stage.lScore);
+        Assert.Equal(new[] { "4", "5", "6", "11", "0", "1" }, new[] { "4", "5", "6" }.Where(n => Stage.Mid.FindChild(n) == null).Concat(new[] { "11", "0", "1" }.Where(n => Stage.In.FindChild(n) == null)));
+        Assert.Equal((9, 9), (Stage.Mid.childCount, Stage.In.childCount));
     }
 
     [Fact]
