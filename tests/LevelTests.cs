@@ -134,7 +134,8 @@ public class LevelTests
         Assert.Equal(70, Stage.lScore);
         Run("click Reload", "tap 5 0", "hit In/0", "wait 1.6");
         Assert.Equal(120, Stage.lScore);
-        Assert.Equal(new[] { "4", "5", "6", "11", "0", "1" }, new[] { "4", "5", "6" }.Where(n => Stage.Mid.FindChild(n) == null).Concat(new[] { "11", "0", "1" }.Where(n => Stage.In.FindChild(n) == null)));
+        Assert.All(new[] { "4", "5", "6" }, n => Assert.Null(Stage.Mid.FindChild(n)));
+        Assert.All(new[] { "11", "0", "1" }, n => Assert.Null(Stage.In.FindChild(n)));
         Assert.Equal((9, 9), (Stage.Mid.childCount, Stage.In.childCount));
     }
 
