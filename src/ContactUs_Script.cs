@@ -17,8 +17,8 @@ public class ContactUs_Script : MonoBehaviour {
 	
 
 	void RemoveSpaces(){
-		name_string.Replace (" ", "%20");
-		message_string.Replace (" ", "%20");
+		name_string = name_string.Replace (" ", "%20");
+		message_string = message_string.Replace (" ", "%20");
 	}
 
 	public void SubmitMessage(){
@@ -30,8 +30,8 @@ public class ContactUs_Script : MonoBehaviour {
 	
 		WWWForm form = new WWWForm();
 		form.AddField ("email", email_string);
-		form.AddField ("full_name", name_string);
-		form.AddField ("message", message_string);
+		form.AddField ("full_name", Name.text);
+		form.AddField ("message", Message.text);
 		form.AddField ("logged_user", PlayerPrefs.GetString ("emailAddress"));
 		WWW www = new WWW(url,form);
 		StartCoroutine(HandleGetUid(www));

@@ -48,8 +48,8 @@ public class RifleScript : MonoBehaviour {
 			// The name is what the check in Update searches for.
 			newBullet.name= "bullet";
 			newBullet.transform.Rotate(this.transform.FindChild("gun").transform.eulerAngles);
-			fire.enabled=false;
 			yield return new WaitForSeconds(0.1f);
+			fire.enabled=false;
 			newBullet.GetComponent<Rigidbody2D> ().velocity = direction * BulletVelocity;
 			yield return new WaitForSeconds(0.1f);
 			i--;

@@ -9,7 +9,7 @@ public class SoundButton : MonoBehaviour {
     // Use this for initialization
     void Start () {
         //Check if no first state is there , assign the current sate
-	 On = gameObject.GetComponent<SpriteRenderer>().sprite;
+	 if (On == null) On = gameObject.GetComponent<SpriteRenderer>().sprite;
         // With no Off sprite assigned, both states use the starting sprite, so toggling changes
         // nothing you can see.
         if (Off == null)

@@ -11,6 +11,7 @@ public class TommyGunScript : MonoBehaviour
     private StageManager sm;
     public float BulletVelocity;
     private bool AllwoShoot;
+    private bool firing;
     Manager m;
     public SpriteRenderer fire;
 
@@ -34,9 +35,9 @@ public class TommyGunScript : MonoBehaviour
             if (Camera.main.ScreenToWorldPoint(Input.mousePosition).x > gunPosition.x + 3f)
             {
                 // Set before the coroutine starts so further clicks cannot launch a second burst
-                // loop while this one runs.
+                // loop while this one runs; a press while a released loop still runs resumes it.
                 AllwoShoot = true;
-                StartCoroutine(FireBullet());
+                if (!firing) StartCoroutine(FireBullet());
             }
         }
         if (Input.GetMouseButtonUp(0))
@@ -52,6 +53,7 @@ public class TommyGunScript : MonoBehaviour
     {
         // Each pass fires up to three bullets, then reports to the stage; the loop stops when the
         // button is released or bullets run out.
+        firing = true;
         while (AllwoShoot && sm.BulletCount > 0)
         {
             int n = 3;
@@ -72,9 +74,9 @@ public class TommyGunScript : MonoBehaviour
 
                 _bullet.transform.Rotate(this.transform.FindChild("gun").transform.eulerAngles);
 
-                fire.enabled = false;
-
                 yield return new WaitForSeconds(0.1f); // delay
+
+                fire.enabled = false;
 
                 //Add Velocity to bullet in the direction of the mouse
                 if (_bullet != null)
@@ -89,5 +91,6 @@ public class TommyGunScript : MonoBehaviour
             // The argument is the number of bullets used out of 6; with 2 left it passes 4.
             sm.AfterFire(6 - sm.BulletCount);
         }
+        firing = false;
     }
 }

@@ -77,8 +77,7 @@ public class login : MonoBehaviour
             else
             {
                 login_status.color = Color.red;
-                // Shows the server's error text; on a network failure the status stays at "Logging
-                // please wait".
+                // Shows the server's error text.
                 login_status.text = reader["error"];
                 login_status.enabled = true;
             }
@@ -87,6 +86,8 @@ public class login : MonoBehaviour
         {
             string error = "WaitForRequest ERROR: " + www.error;
             Debug.LogError(error);
+            login_status.color = Color.red;
+            login_status.text = "Sorry We cannot connect you at this moment, Please try again later";
         }
     }
     public void OnSignupClick()

@@ -74,6 +74,8 @@ public class LevelTests
         Run("click Reload");
         Assert.Equal(6, Stage.BulletCount);
         Assert.Equal(0, DarkSlots);
+        Run("down 5 0", "up", "down 5 0", "wait 1.1", "up", "wait 0.5");
+        Assert.Equal(3, Stage.BulletCount);
 
         Install();
         M.lTargetPrice[3] = 0;
