@@ -57,7 +57,7 @@ public class BulletScript : MonoBehaviour {
 
 			WWW www = new WWW (url, form);
 
-			StartCoroutine (HandleGetUid (www));
+			StartCoroutine (WaitForRequest (www));
 		} else {
 			// Not logged in: the login popup is moved onto the canvas instead of sending.
 			sm.loginPop.transform.position = GameObject.Find ("Canvas").transform.position;
@@ -66,7 +66,7 @@ public class BulletScript : MonoBehaviour {
 
 	}
 
-	IEnumerator HandleGetUid(WWW www){
+	IEnumerator WaitForRequest(WWW www){
 		yield return www;
 
 		if (www.error == null) {

@@ -46,11 +46,11 @@ public class CharacterSelection : MonoBehaviour
         form.AddField("code", codef.text);
 
         WWW www = new WWW(loginurl, form);
-        StartCoroutine(HandleGetUid(www));
+        StartCoroutine(WaitForRequest(www));
     }
 
 
-    IEnumerator HandleGetUid(WWW www)
+    IEnumerator WaitForRequest(WWW www)
     {
         yield return www;
         // www.isDone is now true.

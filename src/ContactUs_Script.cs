@@ -34,11 +34,11 @@ public class ContactUs_Script : MonoBehaviour {
 		form.AddField ("message", Message.text);
 		form.AddField ("logged_user", PlayerPrefs.GetString ("emailAddress"));
 		WWW www = new WWW(url,form);
-		StartCoroutine(HandleGetUid(www));
+		StartCoroutine(WaitForRequest(www));
 	}
 
 
-	IEnumerator HandleGetUid(WWW www)
+	IEnumerator WaitForRequest(WWW www)
 	{  
 		yield return www;   
 		// www.isDone is now true.

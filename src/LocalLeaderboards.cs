@@ -24,10 +24,10 @@ public class LocalLeaderboards : MonoBehaviour {
 	
 	
 		WWW www = new WWW(loginurl);
-		StartCoroutine(HandleGetUid(www));
+		StartCoroutine(WaitForRequest(www));
 	}
 
-	IEnumerator HandleGetUid(WWW www)
+	IEnumerator WaitForRequest(WWW www)
 	{  
 		yield return www;   
 		// www.isDone is now true.

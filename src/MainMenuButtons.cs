@@ -94,9 +94,9 @@ public class MainMenuButtons : MonoBehaviour {
 		string url = ApiLoad.getApiURL () + "/api/v1/logout?customerUUID=" + PlayerPrefs.GetString ("customerUUID");
 
 		WWW www = new WWW(url);
-		StartCoroutine(HandleGetUid(www));
+		StartCoroutine(WaitForRequest(www));
 	}
-	IEnumerator HandleGetUid(WWW www){
+	IEnumerator WaitForRequest(WWW www){
 		yield return www;
 
 		if (www.error == null) {

@@ -20,11 +20,11 @@ public class RecoverPassword : MonoBehaviour {
          
         
         var www = new WWW(url,form);
-        StartCoroutine(HandleGetUid(www));
+        StartCoroutine(WaitForRequest(www));
 
     }
 
-    IEnumerator HandleGetUid(WWW www)
+    IEnumerator WaitForRequest(WWW www)
     {
         yield return www;
         if (www.error == null)

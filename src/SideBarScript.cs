@@ -44,14 +44,14 @@ public class SideBarScript : MonoBehaviour {
             // Logout is a GET keyed by the stored customerUUID.
             string url = ApiLoad.getApiURL() + "/api/v1/logout?customerUUID=" + PlayerPrefs.GetString("customerUUID");
             var www = new WWW(url);
-            StartCoroutine(HandleGetUid(www));
+            StartCoroutine(WaitForRequest(www));
         }
         else
         {
             Application.LoadLevel("Login");
         }
     }
-    IEnumerator HandleGetUid(WWW www)
+    IEnumerator WaitForRequest(WWW www)
     {
         yield return www;
         if (www.error == null)

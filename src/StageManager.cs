@@ -405,13 +405,13 @@ public class StageManager : MonoBehaviour {
 			Debug.Log ("reporting score" + lScore.ToString ());
 			form_data.AddField ("level", m.lCurrentLevel+1);
 			WWW verw = new WWW (loginUrl, form_data);
-			StartCoroutine (HandleGetUid (verw));
+			StartCoroutine (WaitForRequest (verw));
 		} else {
 			loginPop.transform.position = GameObject.Find ("Canvas").transform.position;
 		}
 	}
 
-	IEnumerator HandleGetUid(WWW www) {
+	IEnumerator WaitForRequest(WWW www) {
 		yield return www;
 		// check for errors
 		if (www.error == null)

@@ -51,10 +51,10 @@ public class TargetSelection : MonoBehaviour {
 		WWWForm form_data = new WWWForm ();
 		form_data.AddField ("code", codef.text);
 		WWW verw = new WWW (loginUrl, form_data);
-		StartCoroutine (HandleGetUid (verw));
+		StartCoroutine (WaitForRequest (verw));
 	}
 
-	IEnumerator HandleGetUid(WWW www) {
+	IEnumerator WaitForRequest(WWW www) {
 		yield return www;
 		// check for errors
 		if (www.error == null){

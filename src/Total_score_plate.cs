@@ -19,7 +19,7 @@ public class Total_score_plate : MonoBehaviour {
         string url = ApiLoad.getApiURL() + "/api/v1/gettopscoresbyuser/" + PlayerPrefs.GetString("customerUUID");
 
         WWW www = new WWW(url);
-        StartCoroutine(HandleGetUid(www));
+        StartCoroutine(WaitForRequest(www));
     }
 	
 	// Update is called once per frame
@@ -31,7 +31,7 @@ public class Total_score_plate : MonoBehaviour {
     /// Adds up every score entry for this user; ts is never reset, so each response is added to
     /// what is already there.
     /// </summary>
-    IEnumerator HandleGetUid(WWW www)
+    IEnumerator WaitForRequest(WWW www)
     {
         yield return www;
         if (www.error == null)

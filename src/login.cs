@@ -34,10 +34,10 @@ public class login : MonoBehaviour
         form.AddField("username", username);
         form.AddField("password", password);
         WWW www = new WWW(url, form);
-        StartCoroutine(HandleGetUid(www));
+        StartCoroutine(WaitForRequest(www));
     }
 
-    IEnumerator HandleGetUid(WWW www)
+    IEnumerator WaitForRequest(WWW www)
     {
         yield return www ;
         if (www.error == null)

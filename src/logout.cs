@@ -27,10 +27,10 @@ public class logout : MonoBehaviour
         string url = ApiLoad.getApiURL() + "/api/v1/logout?customerUUID=" + PlayerPrefs.GetString("customerUUID");
 
         WWW www = new WWW(url);
-        StartCoroutine(HandleGetUid(www));
+        StartCoroutine(WaitForRequest(www));
     }
 
-    IEnumerator HandleGetUid(WWW www)
+    IEnumerator WaitForRequest(WWW www)
     {
         yield return www;
         if (www.error == null)

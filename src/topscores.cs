@@ -18,7 +18,7 @@ public class topscores : MonoBehaviour {
         string url = ApiLoad.getApiURL() + "/api/v1/gettopscores";
 
         WWW www = new WWW(url);
-        StartCoroutine(HandleGetUid(www));
+        StartCoroutine(WaitForRequest(www));
     }
 
     void MyScore()
@@ -27,7 +27,7 @@ public class topscores : MonoBehaviour {
         Application.LoadLevel(9);      
     }
 
-    IEnumerator HandleGetUid(WWW www)
+    IEnumerator WaitForRequest(WWW www)
     {
         yield return www;
         if (www.error == null)
