@@ -59,7 +59,7 @@ public class BazookaScript : MonoBehaviour {
 
 	IEnumerator FireBullet()
 	{
-		m.playy (m.Bazooka);
+		m.PlaySound (m.Bazooka);
 		anim.SetBool ("fire", true);
 
 		// AfterFire is called for indices 0 to 5, one per slot StageManager tracks.

@@ -129,7 +129,7 @@ public class BulletScript : MonoBehaviour {
 		if (other.gameObject.name == "black")
 		{
 			gameObject.name = "l";
-			m.playy (m.BlackHit);
+			m.PlaySound (m.BlackHit);
 			sm.black = 1;
 			GameObject App = Instantiate (Scored, transform.position, Quaternion.identity) as GameObject;
 			App.transform.SetParent (GameObject.Find ("Canvas").transform);
@@ -156,7 +156,7 @@ public class BulletScript : MonoBehaviour {
 		}
 		else if (other.gameObject.transform.parent != null && other.gameObject.transform.parent.name == "Out") {
 			gameObject.name = "l";
-			m.playy (m.nonBlackBallonn);
+			m.PlaySound (m.nonBlackBallonn);
 			other.GetComponent<Animator> ().SetBool ("blast", true);
 			other.GetComponent<CircleCollider2D> ().enabled = false;
 			gameObject.GetComponent<BoxCollider2D> ().enabled = false;
@@ -185,7 +185,7 @@ public class BulletScript : MonoBehaviour {
 
 		} else if (other.gameObject.transform.parent != null && other.gameObject.transform.parent.name == "Mid") {
 			gameObject.name = "l";
-			m.playy (m.nonBlackBallonn);
+			m.PlaySound (m.nonBlackBallonn);
 			other.GetComponent<Animator> ().SetBool ("blast", true);
 			other.GetComponent<CircleCollider2D> ().enabled = false;
 			gameObject.GetComponent<BoxCollider2D> ().enabled = false;
@@ -217,7 +217,7 @@ public class BulletScript : MonoBehaviour {
 		} else if (other.gameObject.transform.parent != null && other.gameObject.transform.parent.name == "In") {
 			gameObject.name = "l";
 
-			m.playy (m.nonBlackBallonn);
+			m.PlaySound (m.nonBlackBallonn);
 			other.GetComponent<Animator> ().SetBool ("blast", true);
 			other.GetComponent<CircleCollider2D> ().enabled = false;
 			gameObject.GetComponent<BoxCollider2D> ().enabled = false;
@@ -246,7 +246,7 @@ public class BulletScript : MonoBehaviour {
 		}
 		else if(other.gameObject.tag=="KillBullet")
 		{
-			m.playy (m.notDestroable);
+			m.PlaySound (m.notDestroable);
 			Destroy (gameObject);
 
 
@@ -286,7 +286,7 @@ public class BulletScript : MonoBehaviour {
 		Debug.Log (zup + "---" + up + "p -- "+par.name);
 		if (par.FindChild (zup) != null) {
 			obj = par.FindChild (zup).gameObject;
-			m.playy (m.nonBlackBallonn);
+			m.PlaySound (m.nonBlackBallonn);
 			obj.GetComponent<Animator> ().SetBool ("blast", true);
 			obj.GetComponent<CircleCollider2D> ().enabled = false;
 
@@ -299,7 +299,7 @@ public class BulletScript : MonoBehaviour {
 		}
 		if (par.FindChild (up) != null) {
 			ob = par.FindChild (up).gameObject; 
-			m.playy (m.nonBlackBallonn);
+			m.PlaySound (m.nonBlackBallonn);
 			ob.GetComponent<Animator> ().SetBool ("blast", true);
 			ob.GetComponent<CircleCollider2D> ().enabled = false;
 			sm.lScore = sm.lScore + sm.OuthitPoints;
@@ -334,7 +334,7 @@ public class BulletScript : MonoBehaviour {
 			sm.anim.SetBool ("end", true);
 
 			GameObject.Find ("character").transform.GetChild (1).GetComponent<SpriteRenderer> ().enabled = false;
-			m.playy (m.Win);
+			m.PlaySound (m.Win);
 		}
 		gameObject.GetComponent<BoxCollider2D> ().enabled = false;
 		gameObject.GetComponent<SpriteRenderer> ().enabled = false;

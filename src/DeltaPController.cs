@@ -41,7 +41,7 @@ public class DeltaPController : MonoBehaviour {
 	
 		int c = 2;
 		while (c>0&&AllwoShoot && sm.BulletCount>0) {
-			m.playy (m.delta);
+			m.PlaySound (m.delta);
 			anim.SetBool ("fire", true);
 			GameObject shooter = Instantiate (Bullet, transform.FindChild("gun").transform.FindChild("shooter").transform.position, Quaternion.identity) as GameObject;
 

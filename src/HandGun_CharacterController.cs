@@ -41,7 +41,7 @@ public class HandGun_CharacterController : MonoBehaviour {
 
 		int c = 1;
 		while (c>0&&AllwoShoot && sm.BulletCount>0) {
-			m.playy (m.handgun);
+			m.PlaySound (m.handgun);
 			anim.SetBool ("fire", true);
 			GameObject shooter = Instantiate (Bullet, transform.FindChild("shooter").transform.position, Quaternion.identity) as GameObject;
 

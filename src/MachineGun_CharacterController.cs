@@ -48,7 +48,7 @@ public class MachineGun_CharacterController : MonoBehaviour {
     {
 		int c = 3;
 		while (c>0&&sm.BulletCount >0) {
-            m.playy(m.delta);
+            m.PlaySound(m.delta);
             sm.AfterFire(6 - sm.BulletCount);
             fire.enabled = true;
            

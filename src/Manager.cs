@@ -79,10 +79,10 @@ public class Manager : MonoBehaviour
     /// <summary>
     /// Plays any clip through the effects source under the same inverted lSFX rule as ClickPlay.
     /// </summary>
-    public void playy( AudioClip FireSOund) {
+    public void PlaySound( AudioClip clip) {
         if (!lSFX)
         {
-            aud.PlayOneShot(FireSOund);
+            aud.PlayOneShot(clip);
         }
     }
     public void Save()

@@ -27,7 +27,7 @@ public class RifleScript : MonoBehaviour {
 						// nothing.
 						if (Camera.main.ScreenToWorldPoint (Input.mousePosition).x > pos.x + 3f) {
 								AllwoShoot = true;
-								m.playy (m.handgun);
+								m.PlaySound (m.handgun);
 								StartCoroutine (FireBullet ());
 						}
 

@@ -215,14 +215,14 @@ public class StageManager : MonoBehaviour {
 			yield return new WaitForSeconds (1.0f);
 			_time.text = "Time\n" + gameTime.ToString ();
 			if (gameTime == 10)
-				m.playy(m.last10); 
+				m.PlaySound(m.last10); 
 		}
 		if (ZombieLeft) {
 			m.IsGameOver = true;
 			anim.SetBool ("fail", true);
 			anim.SetBool ("end", true);
 			GameObject.Find ("character").transform.GetChild (1).GetComponent<SpriteRenderer> ().enabled = false;
-			m.playy (m.TimeOut);
+			m.PlaySound (m.TimeOut);
 			TimeUpPop.transform.position = GameObject.Find ("Canvas").transform.position;
 		}
 		  
@@ -331,7 +331,7 @@ public class StageManager : MonoBehaviour {
 	public void Reload() {
 		if (BulletCount < 1) {
 			m = GameObject.Find ("m").GetComponent<Manager> ();
-			m.playy (m.reload);
+			m.PlaySound (m.reload);
 			HideReloadPopUp ();
 			int i = 0;
 			for (i = 0; i < 6; i++) {
@@ -380,7 +380,7 @@ public class StageManager : MonoBehaviour {
 				anim.SetBool ("end", true);
 				StoreInventory.GiveItem ("Nuggets", CollectedNuggetsZombie);
 				GameObject.Find ("character").transform.GetChild (1).GetComponent<SpriteRenderer> ().enabled = false;
-				m.playy (m.Win);
+				m.PlaySound (m.Win);
 			}
 		}
 		CompleteGamePopUp.transform.GetChild(0).GetComponent<Text>().text = "You Scored " + lScore.ToString() + "\nYou Have completed the Game\n Click to Continue";

@@ -28,7 +28,7 @@ public class Targets_Behaviour_Script : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D other) {
 		if (other.gameObject.tag == "Bullet") {
 			//SoundEffects
-			m.playy (hitted);
+			m.PlaySound (hitted);
 			sm.NuggetNumber += Score;
 			sm.lScore += Score;
 			ShowStuff (Score, Score);

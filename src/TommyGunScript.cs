@@ -59,7 +59,7 @@ public class TommyGunScript : MonoBehaviour
             int n = 3;
             while (n > 0 && sm.BulletCount > 0)
             {
-                m.playy(m.handgun);
+                m.PlaySound(m.handgun);
 
                 fire.enabled = true;
 

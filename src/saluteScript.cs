@@ -36,7 +36,7 @@ public class saluteScript : MonoBehaviour
             Isworking = false;
             StartCoroutine(setIsWorking());
             h++;
-            m.playy(hitted);
+            m.PlaySound(hitted);
             // Nuggets go both into the persistent store balance and into the in-stage counter.
             Soomla.Store.StoreInventory.GiveItem("Nuggets", Score);
             sm.lScore += Score;
