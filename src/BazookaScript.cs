@@ -11,7 +11,7 @@ public class BazookaScript : MonoBehaviour {
 	StageManager sm;
 	Animator anim;
 	public float BulletVelocity ;
-	bool AllwoShoot;
+	bool AllowShoot;
 	Manager m;
 
 
@@ -23,7 +23,7 @@ public class BazookaScript : MonoBehaviour {
 		anim = transform.GetChild (0).GetComponent<Animator> ();
 		sm = GameObject.Find ("StageManager").GetComponent<StageManager> ();
 		anim.SetBool ("fire", false);
-		AllwoShoot = true;
+		AllowShoot = true;
 
 	}
 
@@ -33,9 +33,9 @@ public class BazookaScript : MonoBehaviour {
 			if (m.IsGameOver == false) {
 				// The name "bullet" is how an in-flight shot is found; a shot is renamed "l" once
 				// it hits, which frees this check.
-				if (sm.BulletCount > 0 && AllwoShoot == true && GameObject.Find ("bullet") == null) 
+				if (sm.BulletCount > 0 && AllowShoot == true && GameObject.Find ("bullet") == null) 
 				{
-					AllwoShoot = false;
+					AllowShoot = false;
 					Vector3 pos = transform.position;
 					// Taps within 3 world units to the right of the gun are ignored, so the shot
 					// cannot aim backwards or straight down.
@@ -46,7 +46,7 @@ public class BazookaScript : MonoBehaviour {
 					else{
 						// Reopening the gate here stops an ignored tap from locking firing
 						// permanently.
-						AllwoShoot = true;
+						AllowShoot = true;
 					}
 				}
 			}
@@ -86,7 +86,7 @@ public class BazookaScript : MonoBehaviour {
 		// The fire animation runs 0.4 s in total before another shot is allowed.
 		yield return new WaitForSeconds (0.3f);
 		anim.SetBool ("fire", false);
-		AllwoShoot = true;
+		AllowShoot = true;
 
 	}
 }

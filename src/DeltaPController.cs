@@ -9,22 +9,22 @@ public class DeltaPController : MonoBehaviour {
 
 	Animator anim;
 	public float BulletVelocity;
-	bool AllwoShoot;
+	bool AllowShoot;
 	Manager m;
 	void Start () {
 		m = GameObject.Find ("m").GetComponent<Manager> ();
 		anim = transform.GetChild (0).GetComponent<Animator> ();
 		sm = GameObject.Find ("StageManager").GetComponent<StageManager> (); 
-		AllwoShoot = false;
+		AllowShoot = false;
 	}
 
 	// Update is called once per frame
 	void Update () {
-		if (Input.GetMouseButtonDown (0)&& !m.IsGameOver && sm.BulletCount > 0 && !AllwoShoot) {
+		if (Input.GetMouseButtonDown (0)&& !m.IsGameOver && sm.BulletCount > 0 && !AllowShoot) {
 			Vector3 temp = transform.position;
 			Vector3 input = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 			if (input.x > temp.x + 3) {
-				AllwoShoot = true;
+				AllowShoot = true;
 				StartCoroutine (FireBullet ());
 			
 			}
@@ -40,7 +40,7 @@ public class DeltaPController : MonoBehaviour {
 	IEnumerator FireBullet(){
 	
 		int c = 2;
-		while (c>0&&AllwoShoot && sm.BulletCount>0) {
+		while (c>0&&AllowShoot && sm.BulletCount>0) {
 			m.PlaySound (m.delta);
 			anim.SetBool ("fire", true);
 			GameObject shooter = Instantiate (Bullet, transform.FindChild("gun").transform.FindChild("shooter").transform.position, Quaternion.identity) as GameObject;
@@ -59,7 +59,7 @@ public class DeltaPController : MonoBehaviour {
 		}
 		sm.AfterFire (6 - sm.BulletCount);
 		yield return new WaitForSeconds (1);
-		AllwoShoot = false;
+		AllowShoot = false;
 	}
 
 }

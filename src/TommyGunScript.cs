@@ -10,7 +10,7 @@ public class TommyGunScript : MonoBehaviour
     public GameObject Bullet;
     private StageManager sm;
     public float BulletVelocity;
-    private bool AllwoShoot;
+    private bool AllowShoot;
     private bool firing;
     Manager m;
     public SpriteRenderer fire;
@@ -22,21 +22,21 @@ public class TommyGunScript : MonoBehaviour
 
         sm = GameObject.Find("StageManager").GetComponent<StageManager>();
         fire.enabled = false;
-        AllwoShoot = false;
+        AllowShoot = false;
     }
 
     // Update is called once per frame
     void Update()
     {
         //Check Mouse position and if mouse clicked
-        if (Input.GetMouseButtonDown(0) && !m.IsGameOver && sm.BulletCount > 0 && !AllwoShoot)
+        if (Input.GetMouseButtonDown(0) && !m.IsGameOver && sm.BulletCount > 0 && !AllowShoot)
         {
             Vector3 gunPosition = this.transform.position;
             if (Camera.main.ScreenToWorldPoint(Input.mousePosition).x > gunPosition.x + 3f)
             {
                 // Set before the coroutine starts so further clicks cannot launch a second burst
                 // loop while this one runs; a press while a released loop still runs resumes it.
-                AllwoShoot = true;
+                AllowShoot = true;
                 if (!firing) StartCoroutine(FireBullet());
             }
         }
@@ -44,7 +44,7 @@ public class TommyGunScript : MonoBehaviour
         {
             // Releasing the button ends the burst loop at its next check and hides the muzzle
             // flash.
-            AllwoShoot = false;
+            AllowShoot = false;
             fire.enabled = false;
         }
     }
@@ -54,7 +54,7 @@ public class TommyGunScript : MonoBehaviour
         // Each pass fires up to three bullets, then reports to the stage; the loop stops when the
         // button is released or bullets run out.
         firing = true;
-        while (AllwoShoot && sm.BulletCount > 0)
+        while (AllowShoot && sm.BulletCount > 0)
         {
             int n = 3;
             while (n > 0 && sm.BulletCount > 0)
