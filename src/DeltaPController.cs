@@ -21,9 +21,9 @@ public class DeltaPController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (Input.GetMouseButtonDown (0)&& !m.IsGameOver && sm.BulletCount > 0 && !AllowShoot) {
-			Vector3 temp = transform.position;
+			Vector3 gunPosition = transform.position;
 			Vector3 input = Camera.main.ScreenToWorldPoint (Input.mousePosition);
-			if (input.x > temp.x + 3) {
+			if (input.x > gunPosition.x + 3) {
 				AllowShoot = true;
 				StartCoroutine (FireBullet ());
 			
@@ -43,15 +43,15 @@ public class DeltaPController : MonoBehaviour {
 		while (c>0&&AllowShoot && sm.BulletCount>0) {
 			m.PlaySound (m.delta);
 			anim.SetBool ("fire", true);
-			GameObject shooter = Instantiate (Bullet, transform.FindChild("gun").transform.FindChild("shooter").transform.position, Quaternion.identity) as GameObject;
+			GameObject newBullet = Instantiate (Bullet, transform.FindChild("gun").transform.FindChild("shooter").transform.position, Quaternion.identity) as GameObject;
 
-			Vector3 direction = Camera.main.ScreenToWorldPoint (Input.mousePosition) - shooter.transform.position;
+			Vector3 direction = Camera.main.ScreenToWorldPoint (Input.mousePosition) - newBullet.transform.position;
 			direction.Normalize();
-			shooter.GetComponent<Rigidbody2D>().velocity = direction * BulletVelocity;
-			shooter.transform.Rotate(transform.FindChild("gun").transform.eulerAngles);
+			newBullet.GetComponent<Rigidbody2D>().velocity = direction * BulletVelocity;
+			newBullet.transform.Rotate(transform.FindChild("gun").transform.eulerAngles);
 			yield return new WaitForSeconds (.1f);
-			if(shooter!=null){
-				shooter.GetComponent<Rigidbody2D>().velocity = direction * BulletVelocity;}
+			if(newBullet!=null){
+				newBullet.GetComponent<Rigidbody2D>().velocity = direction * BulletVelocity;}
 
 			anim.SetBool ("fire", false);
 			yield return new WaitForSeconds (0.2f);

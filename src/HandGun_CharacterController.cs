@@ -20,9 +20,9 @@ public class HandGun_CharacterController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (Input.GetMouseButtonDown (0)&& !m.IsGameOver && sm.BulletCount > 0 && !AllowShoot) {
-			Vector3 temp = transform.position;
+			Vector3 gunPosition = transform.position;
 			Vector3 input = Camera.main.ScreenToWorldPoint (Input.mousePosition);
-			if (input.x > temp.x + 3) {
+			if (input.x > gunPosition.x + 3) {
 				AllowShoot = true;
 				StartCoroutine (FireBullet ());
 			
@@ -43,17 +43,17 @@ public class HandGun_CharacterController : MonoBehaviour {
 		while (c>0&&AllowShoot && sm.BulletCount>0) {
 			m.PlaySound (m.handgun);
 			anim.SetBool ("fire", true);
-			GameObject shooter = Instantiate (Bullet, transform.FindChild("shooter").transform.position, Quaternion.identity) as GameObject;
+			GameObject newBullet = Instantiate (Bullet, transform.FindChild("shooter").transform.position, Quaternion.identity) as GameObject;
 
-			Vector3 direction = Camera.main.ScreenToWorldPoint (Input.mousePosition) - shooter.transform.position;
+			Vector3 direction = Camera.main.ScreenToWorldPoint (Input.mousePosition) - newBullet.transform.position;
 			direction.Normalize();
-			shooter.GetComponent<Rigidbody2D>().velocity = direction * BulletVelocity;
+			newBullet.GetComponent<Rigidbody2D>().velocity = direction * BulletVelocity;
 			yield return new WaitForSeconds (.1f);
-			if(shooter!=null){
-				shooter.GetComponent<Rigidbody2D>().velocity = direction * BulletVelocity;}
+			if(newBullet!=null){
+				newBullet.GetComponent<Rigidbody2D>().velocity = direction * BulletVelocity;}
 
-			if (shooter != null) {
-				shooter.transform.Rotate(transform.FindChild("HandGun").transform.eulerAngles);
+			if (newBullet != null) {
+				newBullet.transform.Rotate(transform.FindChild("HandGun").transform.eulerAngles);
 			}
 			yield return new WaitForSeconds (.1f);
 

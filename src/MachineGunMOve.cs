@@ -23,10 +23,10 @@ public class MachineGunMOve : MonoBehaviour {
 				target = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 				mypos = transform.position;
 				
-				Vector2 diretion = target - mypos;
-				diretion = diretion.normalized;
+				Vector2 direction = target - mypos;
+				direction = direction.normalized;
 				
-				Quaternion rotation = Quaternion.Euler (0, 0, Mathf.Atan2 (diretion.y, diretion.x) * Mathf.Rad2Deg);
+				Quaternion rotation = Quaternion.Euler (0, 0, Mathf.Atan2 (direction.y, direction.x) * Mathf.Rad2Deg);
 				transform.rotation = rotation;
 			}
 		}

@@ -27,9 +27,9 @@ public class MachineGun_CharacterController : MonoBehaviour {
         if (Input.GetMouseButtonDown(0) && !m.IsGameOver && sm.BulletCount > 0 && AllwoShoot)
         {
            
-            Vector3 temp = transform.position;
+            Vector3 gunPosition = transform.position;
             Vector3 input = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            if (input.x > temp.x + 3)
+            if (input.x > gunPosition.x + 3)
             {
                 AllwoShoot=false;
                 StartCoroutine(FireBullet());
@@ -52,15 +52,15 @@ public class MachineGun_CharacterController : MonoBehaviour {
             sm.AfterFire(6 - sm.BulletCount);
             fire.enabled = true;
            
-				GameObject shooter = Instantiate (Bullet, transform.FindChild("gun").transform.FindChild("shooter").transform.position, Quaternion.identity) as GameObject;
+				GameObject newBullet = Instantiate (Bullet, transform.FindChild("gun").transform.FindChild("shooter").transform.position, Quaternion.identity) as GameObject;
 
-			Vector3 direction = Camera.main.ScreenToWorldPoint (Input.mousePosition) - shooter.transform.position;
+			Vector3 direction = Camera.main.ScreenToWorldPoint (Input.mousePosition) - newBullet.transform.position;
 			direction.Normalize();
-			shooter.GetComponent<Rigidbody2D>().velocity = direction * BulletVelocity;
-                shooter.transform.Rotate(transform.FindChild("HandGun").transform.eulerAngles);
+			newBullet.GetComponent<Rigidbody2D>().velocity = direction * BulletVelocity;
+                newBullet.transform.Rotate(transform.FindChild("HandGun").transform.eulerAngles);
 			yield return new WaitForSeconds (.1f);
-			if(shooter!=null){
-				shooter.GetComponent<Rigidbody2D>().velocity = direction * BulletVelocity;}
+			if(newBullet!=null){
+				newBullet.GetComponent<Rigidbody2D>().velocity = direction * BulletVelocity;}
 
             yield return new WaitForSeconds(.1f);
             fire.enabled = false;
