@@ -41,11 +41,11 @@ public class CharacterSelection : MonoBehaviour
 
     public void SubmitMessage()
     {
-        string loginurl = ApiLoad.getApiURL() + "/api/v1/code_redem?code=" + codef.text + "&for_what=" + CharacterStringIdentifier[x];
+        string url = ApiLoad.getApiURL() + "/api/v1/code_redem?code=" + codef.text + "&for_what=" + CharacterStringIdentifier[x];
         WWWForm form = new WWWForm();
         form.AddField("code", codef.text);
 
-        WWW www = new WWW(loginurl, form);
+        WWW www = new WWW(url, form);
         StartCoroutine(WaitForRequest(www));
     }
 

@@ -20,10 +20,10 @@ public class LocalLeaderboards : MonoBehaviour {
 
 		m = GameObject.Find("m").GetComponent<Manager>();
 		m.ClickPlay ();
-		string loginurl = ApiLoad.getApiURL()+"/api/v1/gettopscoresbyuser/"+PlayerPrefs.GetString("customerUUID");
+		string url = ApiLoad.getApiURL()+"/api/v1/gettopscoresbyuser/"+PlayerPrefs.GetString("customerUUID");
 	
 	
-		WWW www = new WWW(loginurl);
+		WWW www = new WWW(url);
 		StartCoroutine(WaitForRequest(www));
 	}
 

@@ -229,7 +229,7 @@ public class StageManager : MonoBehaviour {
 	}
 
 
-	public void SpawnBlack(int sex) {
+	public void SpawnBlack(int count) {
 		List<GameObject> list1 = new List<GameObject> ();
 		List<GameObject> list2 = new List<GameObject> ();
 		List<GameObject> list3 = new List<GameObject> ();
@@ -245,7 +245,7 @@ public class StageManager : MonoBehaviour {
 					list3.Add (In.GetChild (i).gameObject);
 		}
 
-			for (int j = 0; j < sex; j++) {
+			for (int j = 0; j < count; j++) {
 				int randomItem = Random.Range (0, list1.Count);
 				if (randomItem < list1.Count && lb == "i") {
 					if (black == 0) {
@@ -283,34 +283,34 @@ public class StageManager : MonoBehaviour {
 	}
 
 	void InitializeRandomBalloons() {
-		int Availablables = 12;
+		int availableCount = 12;
 		for (int i=0;i < 12; i++) {
 			Available.Add(bubbles[i]);
 		}
 		for (int i =0; i < 12; i++) {
-			int temp = Random.Range(0, Availablables);
+			int temp = Random.Range(0, availableCount);
 			Out.transform.GetChild(i).GetComponent<SpriteRenderer>().sprite = Available[temp];
-			Availablables = Availablables - 1;
+			availableCount = availableCount - 1;
 			Available.RemoveAt(temp);
 		}
-		Availablables = 12;
+		availableCount = 12;
 		for (int i=0;i < 12; i++) {
 			Available.Add(bubbles[i]);
 		}
 		for (int i =0; i < 12; i++) {
-			int temp = Random.Range(0, Availablables);
+			int temp = Random.Range(0, availableCount);
 			Mid.transform.GetChild(i).GetComponent<SpriteRenderer>().sprite = Available[temp];
-			Availablables = Availablables - 1;
+			availableCount = availableCount - 1;
 			Available.RemoveAt(temp);
 		}
-		Availablables = 12;
+		availableCount = 12;
 		for (int i=0;i < 12; i++) {
 			Available.Add(bubbles[i]);
 		}
 		for (int i =0; i < 12; i++) {
-			int temp = Random.Range(0, Availablables);
+			int temp = Random.Range(0, availableCount);
 			In.transform.GetChild(i).GetComponent<SpriteRenderer>().sprite = Available[temp];
-			Availablables = Availablables - 1;
+			availableCount = availableCount - 1;
 			Available.RemoveAt(temp);
 		}
 	}
@@ -398,14 +398,14 @@ public class StageManager : MonoBehaviour {
 
 	public void submitScore() {
 		if (PlayerPrefs.GetInt ("logged_in") == 1) {
-			string loginUrl = ApiLoad.getApiURL () + "/api/v1/savescore";
+			string url = ApiLoad.getApiURL () + "/api/v1/savescore";
 			WWWForm form_data = new WWWForm ();
 			form_data.AddField ("customerUUID", PlayerPrefs.GetString ("customerUUID"));
 			form_data.AddField ("score", lScore);
 			Debug.Log ("reporting score" + lScore.ToString ());
 			form_data.AddField ("level", m.lCurrentLevel+1);
-			WWW verw = new WWW (loginUrl, form_data);
-			StartCoroutine (WaitForRequest (verw));
+			WWW www = new WWW (url, form_data);
+			StartCoroutine (WaitForRequest (www));
 		} else {
 			loginPop.transform.position = GameObject.Find ("Canvas").transform.position;
 		}

@@ -47,11 +47,11 @@ public class TargetSelection : MonoBehaviour {
 	}
 
 	public void SubmitMessage() {
-		string loginUrl = ApiLoad.getApiURL () + "/api/v1/code_redem?code=" + WWW.EscapeURL (codef.text) + "&for_what=" + TargetStringIdentifiers[x];
+		string url = ApiLoad.getApiURL () + "/api/v1/code_redem?code=" + WWW.EscapeURL (codef.text) + "&for_what=" + TargetStringIdentifiers[x];
 		WWWForm form_data = new WWWForm ();
 		form_data.AddField ("code", codef.text);
-		WWW verw = new WWW (loginUrl, form_data);
-		StartCoroutine (WaitForRequest (verw));
+		WWW www = new WWW (url, form_data);
+		StartCoroutine (WaitForRequest (www));
 	}
 
 	IEnumerator WaitForRequest(WWW www) {
@@ -62,7 +62,7 @@ public class TargetSelection : MonoBehaviour {
 			var reader = SimpleJSON.JSON.Parse(www.text);
 			if (reader["success"].Value == "true") {
 				t.color = Color.green;
-				t.text = (string) reader["message"];
+				t.text = reader["message"];
 				m = GameObject.Find ("m").GetComponent<Manager> ();
 				m.ClickPlay ();
 				m.lTargetPrice [x] = 0;
