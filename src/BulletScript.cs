@@ -93,7 +93,7 @@ public class BulletScript : MonoBehaviour {
 	}
 
 
-	void ShowStuff(int scrore, int nuggets)
+	void ShowStuff(int score, int nuggets)
 	{
 		GameObject sc = Instantiate (Scored, transform.position, Quaternion.identity) as GameObject;
 		GameObject nu = Instantiate (Nuggeted, transform.position, Quaternion.identity) as  GameObject;
@@ -101,7 +101,7 @@ public class BulletScript : MonoBehaviour {
 		sc.transform.SetParent (GameObject.Find ("Canvas").transform);
 		nu.transform.SetParent (GameObject.Find ("Canvas").transform);
 		nu.transform.localScale = sc.transform.localScale = new Vector3(1,1,1);
-		sc.GetComponent<Text> ().text = "+" + scrore.ToString ();
+		sc.GetComponent<Text> ().text = "+" + score.ToString ();
 		nu.GetComponent<Text> ().text = "+" + nuggets.ToString ();
 
 		DoNuggets ();
@@ -131,14 +131,14 @@ public class BulletScript : MonoBehaviour {
 			gameObject.name = "l";
 			m.PlaySound (m.BlackHit);
 			sm.black = 1;
-			GameObject App = Instantiate (Scored, transform.position, Quaternion.identity) as GameObject;
-			App.transform.SetParent (GameObject.Find ("Canvas").transform);
+			GameObject penalty = Instantiate (Scored, transform.position, Quaternion.identity) as GameObject;
+			penalty.transform.SetParent (GameObject.Find ("Canvas").transform);
 
-			App.transform.localScale = new Vector3(1,1,1);
+			penalty.transform.localScale = new Vector3(1,1,1);
 			gameObject.GetComponent<BoxCollider2D> ().enabled = false;
 			gameObject.GetComponent<SpriteRenderer> ().enabled = false;
-			App.GetComponent<Text> ().text = "-" + sm.blackPointReduction.ToString ();
-			App.GetComponent<Text> ().color = Color.red;
+			penalty.GetComponent<Text> ().text = "-" + sm.blackPointReduction.ToString ();
+			penalty.GetComponent<Text> ().color = Color.red;
 			// Hitting black subtracts a penalty and the score may go below zero.
 			sm.lScore = sm.lScore - sm.blackPointReduction;
 			sm.SpawnBlack (1);
@@ -261,34 +261,33 @@ public class BulletScript : MonoBehaviour {
 	{
 	
 		Transform par = middle.transform.parent.transform;
-		string  up, down = up = down = String.Empty;
-		string  name = up = up;
-		string  zup = up;
-		name = middle.name;
-		GameObject obj = null;
-		GameObject ob = null;
+		string up = String.Empty;
+		string down = up;
+		string name = middle.name;
+		GameObject downBalloon = null;
+		GameObject upBalloon = null;
 		// Example: "5" gives neighbours "4" and "6"; "0" gives "11" and "1". A name outside this
 		// form makes int.Parse throw.
 		if (name != "0" && name != "11") {
 		 	up = (int.Parse (name) + 1).ToString ();
-			zup =(int.Parse (name) - 1).ToString ();
+			down =(int.Parse (name) - 1).ToString ();
 		}
 		else
 		{
 			if (name == "0") {
-				zup = "11";
+				down = "11";
 				up = "1";
 			} else if (name == "11") {
-				zup = "10";
+				down = "10";
 				up = "0";
 			}
 		}
-		Debug.Log (zup + "---" + up + "p -- "+par.name);
-		if (par.FindChild (zup) != null) {
-			obj = par.FindChild (zup).gameObject;
+		Debug.Log (down + "---" + up + "p -- "+par.name);
+		if (par.FindChild (down) != null) {
+			downBalloon = par.FindChild (down).gameObject;
 			m.PlaySound (m.nonBlackBallonn);
-			obj.GetComponent<Animator> ().SetBool ("blast", true);
-			obj.GetComponent<CircleCollider2D> ().enabled = false;
+			downBalloon.GetComponent<Animator> ().SetBool ("blast", true);
+			downBalloon.GetComponent<CircleCollider2D> ().enabled = false;
 
 			// Neighbours always score as Out hits whatever ring they sit in, and they do not add
 			// to CollectedNuggets.
@@ -298,21 +297,21 @@ public class BulletScript : MonoBehaviour {
 
 		}
 		if (par.FindChild (up) != null) {
-			ob = par.FindChild (up).gameObject; 
+			upBalloon = par.FindChild (up).gameObject; 
 			m.PlaySound (m.nonBlackBallonn);
-			ob.GetComponent<Animator> ().SetBool ("blast", true);
-			ob.GetComponent<CircleCollider2D> ().enabled = false;
+			upBalloon.GetComponent<Animator> ().SetBool ("blast", true);
+			upBalloon.GetComponent<CircleCollider2D> ().enabled = false;
 			sm.lScore = sm.lScore + sm.OuthitPoints;
 			sm.NuggetNumber = sm.NuggetNumber + sm.OutNuggetPoints;
 			ShowStuff (sm.OuthitPoints, sm.OutNuggetPoints );
 		}
 		yield return new WaitForSeconds (1.5f);
 				
-		if (obj != null) {
-			Destroy (obj.gameObject);
+		if (downBalloon != null) {
+			Destroy (downBalloon.gameObject);
 		}
-		if (ob != null) {
-			Destroy (ob.gameObject);
+		if (upBalloon != null) {
+			Destroy (upBalloon.gameObject);
 		}
 
 		Destroy (middle.gameObject);
