@@ -36,20 +36,20 @@ public class Targets_Behaviour_Script : MonoBehaviour {
 			anim.SetBool ("renew", false);
 			anim.SetBool ("blast", true);
 			gameObject.GetComponent<BoxCollider2D> ().enabled = false;
-			StartCoroutine (RenewFunvtion ());
+			StartCoroutine (RenewFunction ());
 		}
 	}
 
 	void ShowStuff(int points, int nuggets) {
-		GameObject Score;
-		GameObject Nugget;
-		Score = Instantiate (Scored, transform.position, Quaternion.identity) as GameObject;
-		Nugget = Instantiate (Nuggeted, transform.position, Quaternion.identity) as GameObject;
-		Score.transform.SetParent (GameObject.Find ("Canvas").transform);
-		Nugget.transform.SetParent (GameObject.Find ("Canvas").transform);
-		Nugget.transform.localScale = Score.transform.localScale = new Vector3(1f,1f,1f);
-		Score.GetComponent<Text> ().text = "+" + points.ToString ();
-		Nugget.GetComponent<Text> ().text = "+" + nuggets.ToString ();
+		GameObject nScored;
+		GameObject nNuggeted;
+		nScored = Instantiate (Scored, transform.position, Quaternion.identity) as GameObject;
+		nNuggeted = Instantiate (Nuggeted, transform.position, Quaternion.identity) as GameObject;
+		nScored.transform.SetParent (GameObject.Find ("Canvas").transform);
+		nNuggeted.transform.SetParent (GameObject.Find ("Canvas").transform);
+		nNuggeted.transform.localScale = nScored.transform.localScale = new Vector3(1f,1f,1f);
+		nScored.GetComponent<Text> ().text = "+" + points.ToString ();
+		nNuggeted.GetComponent<Text> ().text = "+" + nuggets.ToString ();
 		DoNuggets ();
 
 	}
@@ -66,7 +66,7 @@ public class Targets_Behaviour_Script : MonoBehaviour {
 		} 
 	}
 
-	IEnumerator RenewFunvtion() {
+	IEnumerator RenewFunction() {
 		yield return new WaitForSeconds (RenewTime);
 		anim.SetBool ("blast", false);
 		anim.SetBool ("renew", true);

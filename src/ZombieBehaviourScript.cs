@@ -42,10 +42,10 @@ public class ZombieBehaviourScript : MonoBehaviour
             Destroy(other.gameObject);
             ani.SetBool("blast", true);
             ShowStuff(100, 100);
-            StartCoroutine(coco());
+            StartCoroutine(RemoveAfterBlast());
         }
     }
-    IEnumerator coco()
+    IEnumerator RemoveAfterBlast()
     {
         // Gives the blast animation one second before the object is removed.
         yield return new WaitForSeconds(1);
@@ -53,10 +53,10 @@ public class ZombieBehaviourScript : MonoBehaviour
     }
 
     /// <summary>
-    /// The popup shows u and v, but the score always adds a fixed 100 and nuggets add
+    /// The popup shows points and nuggets, but the score always adds a fixed 100 and nuggets add
     /// sm.OutNuggetPoints, whatever the arguments.
     /// </summary>
-    private void ShowStuff(int u, int v)
+    private void ShowStuff(int points, int nuggets)
     {
         sm.lScore += 100;
         sm.NuggetNumber += sm.OutNuggetPoints;
@@ -70,8 +70,8 @@ public class ZombieBehaviourScript : MonoBehaviour
 
         nScored.transform.localScale = nNuggeted.transform.localScale = new Vector3(1, 1, 1);
 
-        nScored.GetComponent<UnityEngine.UI.Text>().text = "+" + u.ToString();
-        nNuggeted.GetComponent<UnityEngine.UI.Text>().text = "+" + v.ToString();
+        nScored.GetComponent<UnityEngine.UI.Text>().text = "+" + points.ToString();
+        nNuggeted.GetComponent<UnityEngine.UI.Text>().text = "+" + nuggets.ToString();
         DoNuggets();
     }
     /// <summary>

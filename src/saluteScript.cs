@@ -15,7 +15,7 @@ public class saluteScript : MonoBehaviour
     private StageManager sm;
     public AudioClip hitted;
     private Manager m;
-    private int h;
+    private int hits;
     private bool Isworking;
     // Use this for initialization
     void Start()
@@ -35,7 +35,7 @@ public class saluteScript : MonoBehaviour
             // does nothing.
             Isworking = false;
             StartCoroutine(setIsWorking());
-            h++;
+            hits++;
             m.PlaySound(hitted);
             // Nuggets go both into the persistent store balance and into the in-stage counter.
             Soomla.Store.StoreInventory.GiveItem("Nuggets", Score);
@@ -44,7 +44,7 @@ public class saluteScript : MonoBehaviour
             ShowStuff(Score, Score);
             // Odd hits play the blast animation and even hits play renew, so the target alternates
             // on each hit it counts.
-            if (h % 2 != 0)
+            if (hits % 2 != 0)
             {
                 anim.SetBool("renew", false);
                 anim.SetBool("blast", true);
@@ -63,7 +63,7 @@ public class saluteScript : MonoBehaviour
         Isworking = true;
     }
 
-    private void ShowStuff(int u, int v)
+    private void ShowStuff(int points, int nuggets)
     {
         GameObject nScored = Instantiate(Scored, this.transform.position, Quaternion.identity) as GameObject;
         GameObject nNuggeted = Instantiate(Nuggeted, this.transform.position, Quaternion.identity) as GameObject;
@@ -73,8 +73,8 @@ public class saluteScript : MonoBehaviour
 
         nScored.transform.localScale = nNuggeted.transform.localScale = new Vector3(1, 1, 1);
 
-        nScored.GetComponent<UnityEngine.UI.Text>().text = "+" + u.ToString();
-        nNuggeted.GetComponent<UnityEngine.UI.Text>().text = "+" + v.ToString();
+        nScored.GetComponent<UnityEngine.UI.Text>().text = "+" + points.ToString();
+        nNuggeted.GetComponent<UnityEngine.UI.Text>().text = "+" + nuggets.ToString();
         DoNuggets();
     }
     /// <summary>
