@@ -32,6 +32,6 @@ public class CharacterButton : MonoBehaviour {
 	{
 
 		cs.x = int.Parse (transform.name);
-		cs.w (cs.urrl [cs.x]);
+		cs.WatchVideo (cs.urrl [cs.x]);
 	}
 }

@@ -25,12 +25,12 @@ public class CharacterSelection : MonoBehaviour
         UpdateTexts();
     }
 
-    public void w(string y)
+    public void WatchVideo(string url)
     {
 
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            Handheld.PlayFullScreenMovie(y, Color.clear, FullScreenMovieControlMode.Full, FullScreenMovieScalingMode.AspectFill);
+            Handheld.PlayFullScreenMovie(url, Color.clear, FullScreenMovieControlMode.Full, FullScreenMovieScalingMode.AspectFill);
         }
     }
 

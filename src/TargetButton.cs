@@ -14,7 +14,7 @@ public class TargetButton : MonoBehaviour {
 
 	public void OnWatchClick() {
 		ts.x = (int.Parse (this.transform.name));
-		ts.w (ts.urrl [ts.x]);
+		ts.WatchVideo (ts.urrl [ts.x]);
 	}
 	
 	public void onTargetButtonClick()

@@ -32,9 +32,9 @@ public class TargetSelection : MonoBehaviour {
 		UpdateTexts ();
 	}
 
-	public void w(string y) {
+	public void WatchVideo(string url) {
 		if (Application.internetReachability != NetworkReachability.NotReachable) {
-			Handheld.PlayFullScreenMovie (y, Color.clear, FullScreenMovieControlMode.Full, FullScreenMovieScalingMode.AspectFill);
+			Handheld.PlayFullScreenMovie (url, Color.clear, FullScreenMovieControlMode.Full, FullScreenMovieScalingMode.AspectFill);
 		}
 	}
 
