@@ -79,7 +79,7 @@ public class MainMenuButtons : MonoBehaviour {
 		} else {
 
 			// Logged in, the same button logs out.
-			SubmitName ();
+			SubmitLogout ();
 		}
 
 	}
@@ -89,7 +89,7 @@ public class MainMenuButtons : MonoBehaviour {
 		m.ClickPlay ();
 		Application.LoadLevel ("MapSelection");
 	}
-	void SubmitName()
+	void SubmitLogout()
 	{
 		string url = ApiLoad.getApiURL () + "/api/v1/logout?customerUUID=" + PlayerPrefs.GetString ("customerUUID");
 

@@ -15,12 +15,12 @@ public class logout : MonoBehaviour
         m = GameObject.Find("m").GetComponent<Manager>();
         if (PlayerPrefs.GetInt("logged_in") == 1)
         {
-            logoutbtn.GetComponentInChildren<Button>().onClick.AddListener(() => SubmitName());
+            logoutbtn.GetComponentInChildren<Button>().onClick.AddListener(() => SubmitLogout());
         }
     }
 
 
-    void SubmitName()
+    void SubmitLogout()
     {
 
         // The logout request carries only the stored customer UUID as a query parameter.
