@@ -11,8 +11,8 @@ public class InstructionScreen : MonoBehaviour {
 	string[] Messages = new string[9];
 
 
-	void TakeCare(){
-		for (int i = 0; i < 9; i++) {
+	void ShowMessage(){
+		for (int i = 0; i < Messages.Length; i++) {
 			if (i == message_id) {
 				dots [i].sprite = fill;
 				mes.text = Messages [i];
@@ -32,20 +32,20 @@ public class InstructionScreen : MonoBehaviour {
 		Messages [6] = "You need to hit the center target to unlock the next level.";
 		Messages [7] = "You can replay any level to gain more points.";
 		Messages [8] = "Check Gun.Rodeo’s Daily Giveaways on how to win prizes for getting top scores.";
-		TakeCare ();
+		ShowMessage ();
 	}
 
 	public void NextClick(){
-		if (message_id < 8) {
+		if (message_id < Messages.Length - 1) {
 			message_id++;
-			TakeCare ();
+			ShowMessage ();
 		}
 	} 
 
 	public void BackClick(){
 	if (message_id > 0) {
 			message_id--;
-		TakeCare ();
+		ShowMessage ();
 		}
 	}
 
