@@ -9,7 +9,7 @@ public class Total_score_plate : MonoBehaviour {
     private Text t;
     Manager m;
     public string s;
-    int ts=0;
+    int totalScore=0;
     public JSONNode scores;
 	// Use this for initialization
 	void Start () {
@@ -25,11 +25,11 @@ public class Total_score_plate : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         // Rewritten every frame, so it shows 0 until the request completes.
-        t.text =  s + ts.ToString();
+        t.text =  s + totalScore.ToString();
 	}
     /// <summary>
-    /// Adds up every score entry for this user; ts is never reset, so each response is added to
-    /// what is already there.
+    /// Adds up every score entry for this user; totalScore is never reset, so each response is
+    /// added to what is already there.
     /// </summary>
     IEnumerator WaitForRequest(WWW www)
     {
@@ -43,7 +43,7 @@ public class Total_score_plate : MonoBehaviour {
                 scores = reader["user_scores"];
                 for (int i = 0; i < scores.Count; i++)
                 {
-                    ts += scores[i]["score"].AsInt;
+                    totalScore += scores[i]["score"].AsInt;
                 }
 
             }

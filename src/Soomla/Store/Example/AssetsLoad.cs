@@ -18,7 +18,7 @@ namespace Soomla.Store.Example{
 		/// The item id "Nuggets" must match the currency string each pack names and the id passed
 		/// to StoreInventory.GiveItem.
 		/// </summary>
-		public static VirtualCurrency Nuggetss = new VirtualCurrency(
+		public static VirtualCurrency Nuggets = new VirtualCurrency(
 			"Nuggets",																		// name
 			"Nugget currency",																// description
 			"Nuggets"																		// item id
@@ -85,7 +85,7 @@ namespace Soomla.Store.Example{
 		/// <summary>
 		/// Only one currency exists; every pack must reference its item id.
 		/// </summary>
-		public VirtualCurrency[] GetCurrencies() {return new VirtualCurrency[]{Nuggetss};}
+		public VirtualCurrency[] GetCurrencies() {return new VirtualCurrency[]{Nuggets};}
 		/// <summary>
 		/// Order here is the order packs are registered with the store.
 		/// </summary>
