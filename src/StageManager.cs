@@ -168,8 +168,7 @@ public class StageManager : MonoBehaviour {
 			}
 		}
 
-		GameObject character;
-		character = Instantiate (m.Characters [m.lCurrentCharacter], new Vector3 (-6.5f, 0.8f, 0f), Quaternion.identity) as GameObject;
+		GameObject character = Instantiate (m.Characters [m.lCurrentCharacter], new Vector3 (-6.5f, 0.8f, 0f), Quaternion.identity) as GameObject;
 		character.name = "character";
 		anim = character.transform.GetChild (0).GetComponent<Animator> ();
 
@@ -333,8 +332,7 @@ public class StageManager : MonoBehaviour {
 			m = GameObject.Find ("m").GetComponent<Manager> ();
 			m.PlaySound (m.reload);
 			HideReloadPopUp ();
-			int i = 0;
-			for (i = 0; i < 6; i++) {
+			for (int i = 0; i < 6; i++) {
 				ReloadTrans.FindChild (i.ToString ()).GetComponent<UnityEngine.UI.Image> ().enabled = true;
 			}
 			_reload.enabled = false;

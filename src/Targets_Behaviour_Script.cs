@@ -41,10 +41,8 @@ public class Targets_Behaviour_Script : MonoBehaviour {
 	}
 
 	void ShowStuff(int points, int nuggets) {
-		GameObject nScored;
-		GameObject nNuggeted;
-		nScored = Instantiate (Scored, transform.position, Quaternion.identity) as GameObject;
-		nNuggeted = Instantiate (Nuggeted, transform.position, Quaternion.identity) as GameObject;
+		GameObject nScored = Instantiate (Scored, transform.position, Quaternion.identity) as GameObject;
+		GameObject nNuggeted = Instantiate (Nuggeted, transform.position, Quaternion.identity) as GameObject;
 		nScored.transform.SetParent (GameObject.Find ("Canvas").transform);
 		nNuggeted.transform.SetParent (GameObject.Find ("Canvas").transform);
 		nNuggeted.transform.localScale = nScored.transform.localScale = new Vector3(1f,1f,1f);
