@@ -260,7 +260,7 @@ public class BulletScript : MonoBehaviour {
 	IEnumerator BazookaBlast(GameObject middle)
 	{
 	
-		Transform par = middle.transform.parent.transform;
+		Transform ring = middle.transform.parent.transform;
 		string up = String.Empty;
 		string down = up;
 		string name = middle.name;
@@ -282,9 +282,9 @@ public class BulletScript : MonoBehaviour {
 				up = "0";
 			}
 		}
-		Debug.Log (down + "---" + up + "p -- "+par.name);
-		if (par.FindChild (down) != null) {
-			downBalloon = par.FindChild (down).gameObject;
+		Debug.Log (down + "---" + up + "p -- "+ring.name);
+		if (ring.FindChild (down) != null) {
+			downBalloon = ring.FindChild (down).gameObject;
 			m.PlaySound (m.nonBlackBallonn);
 			downBalloon.GetComponent<Animator> ().SetBool ("blast", true);
 			downBalloon.GetComponent<CircleCollider2D> ().enabled = false;
@@ -296,8 +296,8 @@ public class BulletScript : MonoBehaviour {
 			ShowStuff (sm.OuthitPoints, sm.OutNuggetPoints );
 
 		}
-		if (par.FindChild (up) != null) {
-			upBalloon = par.FindChild (up).gameObject; 
+		if (ring.FindChild (up) != null) {
+			upBalloon = ring.FindChild (up).gameObject; 
 			m.PlaySound (m.nonBlackBallonn);
 			upBalloon.GetComponent<Animator> ().SetBool ("blast", true);
 			upBalloon.GetComponent<CircleCollider2D> ().enabled = false;

@@ -16,15 +16,15 @@ public class LevelButton : MonoBehaviour {
 		}
 		Transform others = GameObject.Find ("Canvas").transform.FindChild ("BG").transform;
 		for (int i = 0; i < others.childCount; i++) { 
-			int temp=0;
-			if (int.TryParse (others.GetChild (i).name, out temp)) {
-				if (m.lCurrentLevel == temp) {
+			int otherLevel=0;
+			if (int.TryParse (others.GetChild (i).name, out otherLevel)) {
+				if (m.lCurrentLevel == otherLevel) {
 
-					others.GetChild (temp).transform.localScale = new Vector3 (1.2f, 1.2f, 1);
-					others.GetChild (temp).transform.GetComponent<Image> ().color = c_sel;
+					others.GetChild (otherLevel).transform.localScale = new Vector3 (1.2f, 1.2f, 1);
+					others.GetChild (otherLevel).transform.GetComponent<Image> ().color = c_sel;
 				} else {
-					others.GetChild (temp).transform.localScale = new Vector3 (1, 1, 1);
-					others.GetChild (temp).transform.GetComponent<Image> ().color = c_nor;
+					others.GetChild (otherLevel).transform.localScale = new Vector3 (1, 1, 1);
+					others.GetChild (otherLevel).transform.GetComponent<Image> ().color = c_nor;
 
 				}
 
@@ -42,15 +42,15 @@ public class LevelButton : MonoBehaviour {
 		}
 		Transform others = GameObject.Find ("Canvas").transform.FindChild ("BG").transform;
 		for (int i = 0; i < others.childCount; i++) {
-			int temp=0;
-			if (int.TryParse (others.GetChild (i).name, out temp)) {
-					if (m.lCurrentLevel == temp) {
+			int otherLevel=0;
+			if (int.TryParse (others.GetChild (i).name, out otherLevel)) {
+					if (m.lCurrentLevel == otherLevel) {
 						
-						others.GetChild (temp).transform.localScale = new Vector3 (1.2f, 1.2f, 1);
-						others.GetChild (temp).transform.GetComponent<Image> ().color = c_sel;
+						others.GetChild (otherLevel).transform.localScale = new Vector3 (1.2f, 1.2f, 1);
+						others.GetChild (otherLevel).transform.GetComponent<Image> ().color = c_sel;
 					} else {
-						others.GetChild (temp).transform.localScale = new Vector3 (1, 1, 1);
-						others.GetChild (temp).transform.GetComponent<Image> ().color = c_nor;
+						others.GetChild (otherLevel).transform.localScale = new Vector3 (1, 1, 1);
+						others.GetChild (otherLevel).transform.GetComponent<Image> ().color = c_nor;
 						
 					}
 					

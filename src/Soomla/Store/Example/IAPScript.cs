@@ -15,7 +15,7 @@ namespace Soomla.Store.Example
         public void onSoomlaInitialized() {
             Debug.Log("Initialosed");
         }
-        public void onMarketPurchase(VirtualCurrency x, int balance, int added ) {
+        public void onMarketPurchase(VirtualCurrency currency, int balance, int added ) {
             Debug.Log("market purchase is successful with id " + added);
             m.lCoins = StoreInventory.GetItemBalance("Nuggets");
             m.Save();
